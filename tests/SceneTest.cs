@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The Unity stand-in keeps one scene and one clock, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace pelvitor.Tests
+{
+    /// <summary>
+    /// Each test starts a new run of the stand-in, with an empty PlayerPrefs folder of its own.
+    /// </summary>
+    public abstract class SceneTest
+    {
+        protected SceneTest()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory().FullName);
+            StubHost.NewRun();
+        }
+
+        // As a scene does: the fields are set before the object wakes.
+        protected static T Add<T>(string name, Action<T> setup = null) where T : Component
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            T component = go.AddComponent<T>();
+            setup?.Invoke(component);
+            go.SetActive(true);
+            return component;
+        }
+
+        protected static void RunSeconds(float seconds)
+        {
+            for (int i = 0; i < Math.Round(seconds * 60); i++)
+            {
+                StubHost.RunFrame();
+            }
+        }
+
+        protected static void AssertNear(Vector3 expected, Vector3 actual)
+        {
+            Assert.Equal(expected.x, actual.x, 0.01);
+            Assert.Equal(expected.y, actual.y, 0.01);
+            Assert.Equal(expected.z, actual.z, 0.01);
+        }
+    }
+}
