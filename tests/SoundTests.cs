@@ -43,5 +43,15 @@ namespace pelvitor.Tests
             sound.EnableSound = false;
             Assert.Null(sound.PlaySound(GP.mButtonCommonSound));
         }
+
+        [Fact]
+        public void SoundSwitchedOffStaysOffOnTheNextRun()
+        {
+            NewSoundManager().EnableSound = false;
+            // Unity writes PlayerPrefs to disk when the game quits.
+            PlayerPrefs.Save();
+            StubHost.NewRun();
+            Assert.Null(NewSoundManager().PlaySound(GP.mButtonCommonSound));
+        }
     }
 }

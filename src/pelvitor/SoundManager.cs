@@ -26,8 +26,7 @@ namespace pelvitor
                 mEnableSound = value;
                 if (mEnableSound)
                 {
-                    // Stores the choice in preferences; this class never reads it back, so
-                    // mEnableSound starts true each run.
+                    // Stores the choice in preferences; Awake reads it back on the next run.
                     PlayerPrefs.SetInt("Sound", 1);
                 }
                 else
@@ -41,6 +40,7 @@ namespace pelvitor
         void Awake()
         {
             mInstance = this;
+            mEnableSound = PlayerPrefs.GetInt("Sound", 1) != 0;
             DontDestroyOnLoad(transform.gameObject);
         }
         // Use this for initialization
