@@ -11,12 +11,19 @@ namespace pelvitor.Tests
     /// <summary>
     /// Each test starts a new run of the stand-in, with an empty PlayerPrefs folder of its own.
     /// </summary>
-    public abstract class SceneTest
+    public abstract class SceneTest : IDisposable
     {
+        string mPrefsFolder = Directory.CreateTempSubdirectory().FullName;
+
         protected SceneTest()
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory().FullName);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", mPrefsFolder);
             StubHost.NewRun();
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(mPrefsFolder, true);
         }
 
         // As a scene does: the fields are set before the object wakes.
