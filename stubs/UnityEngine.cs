@@ -300,7 +300,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return mParent; }
-            set { SetParent(value); }
         }
 
         internal Transform root
