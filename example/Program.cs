@@ -17,16 +17,6 @@ public static class Program
         return go;
     }
 
-    // As a scene does: fields are set while the object is inactive, then it wakes.
-    static T Add<T>(GameObject go, Action<T> setup) where T : Component
-    {
-        go.SetActive(false);
-        T component = go.AddComponent<T>();
-        setup(component);
-        go.SetActive(true);
-        return component;
-    }
-
     static AudioClip Clip(string name)
     {
         return AudioClip.Create(name, 44100, 1, 44100, false);
@@ -40,7 +30,7 @@ public static class Program
         GameObject keeper = NewObject("Keeper");
         keeper.AddComponent<DontDestroyScript>();
         keeper.AddComponent<PlayerRecord>();
-        Add<SoundManager>(keeper, s => s.mAudipClipList = new[] { Clip(GP.mButtonCommonSound), Clip(GP.mGetScoreSound), Clip(GP.mGetLetterSound), Clip(GP.mFailedSound) });
+        StubHost.AddComponent<SoundManager>(keeper, s => s.mAudipClipList = new[] { Clip(GP.mButtonCommonSound), Clip(GP.mGetScoreSound), Clip(GP.mGetLetterSound), Clip(GP.mFailedSound) });
         while (Application.loadedLevelName != "GameLoop")
         {
             StubHost.RunFrame();
@@ -49,14 +39,14 @@ public static class Program
         Console.WriteLine("level {0} loaded; Boot lives on: {1}, Keeper lives on: {2}", Application.loadedLevelName, (bool)boot, (bool)keeper);
         Console.WriteLine("best score {0}", PlayerRecord.Instance.GetBestScore());
 
-        Add<BlockPosConfig>(NewObject("BlockPosConfig"), c =>
+        StubHost.AddComponent<BlockPosConfig>(NewObject("BlockPosConfig"), c =>
         {
             c.mGameRightUpperObj = NewObject("GameRightUpper", GP.mMaxWorldXPos, 5);
             c.mGameLeftUpperObj = NewObject("GameLeftUpper", -GP.mMaxWorldXPos, 5);
             c.mPlayerTopMostPoint = NewObject("PlayerTopMost", 0, -1);
             c.mPlayerDownMostPoint = NewObject("PlayerDownMost", 0, -4);
         });
-        Add<BlockManager>(NewObject("BlockManager"), m => m.mTrackStatusList = new bool[4]);
+        StubHost.AddComponent<BlockManager>(NewObject("BlockManager"), m => m.mTrackStatusList = new bool[4]);
         GameObject prefab = StubHost.Prefab("Block");
         prefab.AddComponent<Collider2D>();
         BlockScript block = prefab.AddComponent<BlockScript>();
@@ -64,16 +54,16 @@ public static class Program
         GameObject text = NewObject("Text");
         text.transform.SetParent(prefab.transform);
         block.mText = text.AddComponent<Text>();
-        Add<PrefabSpawner>(NewObject("PrefabSpawner"), s => s.prefabPoolConfigList = new List<PrefabSpawner.PrefabPoolConfig> { new PrefabSpawner.PrefabPoolConfig { prefabObj = prefab, initCount = 4 } });
+        StubHost.AddComponent<PrefabSpawner>(NewObject("PrefabSpawner"), s => s.prefabPoolConfigList = new List<PrefabSpawner.PrefabPoolConfig> { new PrefabSpawner.PrefabPoolConfig { prefabObj = prefab, initCount = 4 } });
         Transform cubeA = NewObject("CubeA").transform;
         Transform cubeB = NewObject("CubeB").transform;
         Transform target = NewObject("Target").transform;
-        Add<Basics>(NewObject("Basics"), b =>
+        StubHost.AddComponent<Basics>(NewObject("Basics"), b =>
         {
             b.cubeA = cubeA;
             b.cubeB = cubeB;
         });
-        Add<Sequences>(NewObject("Sequences"), s => s.target = target);
+        StubHost.AddComponent<Sequences>(NewObject("Sequences"), s => s.target = target);
 
         for (int second = 1; second <= 3; second++)
         {

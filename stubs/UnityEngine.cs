@@ -567,6 +567,16 @@ namespace UnityEngine
             return go;
         }
 
+        // Adds a component as a scene holds it: its fields are set before the object wakes.
+        public static T AddComponent<T>(GameObject go, Action<T> setup) where T : Component
+        {
+            go.SetActive(false);
+            T component = go.AddComponent<T>();
+            setup?.Invoke(component);
+            go.SetActive(true);
+            return component;
+        }
+
         // One frame: Start where due, Update on each live behaviour, tweens, then the clock moves.
         public static void RunFrame(float deltaTime = 1f / 60f)
         {

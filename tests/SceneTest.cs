@@ -26,15 +26,9 @@ namespace pelvitor.Tests
             Directory.Delete(mPrefsFolder, true);
         }
 
-        // As a scene does: the fields are set before the object wakes.
         protected static T Add<T>(string name, Action<T> setup = null) where T : Component
         {
-            var go = new GameObject(name);
-            go.SetActive(false);
-            T component = go.AddComponent<T>();
-            setup?.Invoke(component);
-            go.SetActive(true);
-            return component;
+            return StubHost.AddComponent(new GameObject(name), setup);
         }
 
         protected static void RunSeconds(float seconds)
