@@ -31,6 +31,10 @@ namespace pelvitor.Tests
             Application.LoadLevel("GameLoop");
             Assert.True(kept != null && record != null && sound != null);
             Assert.True(plain == null);
+            // The scene that holds the manager is loaded again: its copy goes, the first stays.
+            SoundManager copy = Add<SoundManager>("Sound", s => s.mAudipClipList = new AudioClip[0]);
+            Assert.True(copy == null);
+            Assert.Same(sound, SoundManager.Instance);
             GameObject.Destroy(sound.gameObject);
             Assert.Null(SoundManager.Instance);
         }

@@ -39,6 +39,11 @@ namespace pelvitor
 
         void Awake()
         {
+            if (mInstance != null && mInstance != this)
+            {
+                Destroy(gameObject);
+                return;
+            }
             mInstance = this;
             mEnableSound = PlayerPrefs.GetInt("Sound", 1) != 0;
             DontDestroyOnLoad(transform.gameObject);
@@ -61,7 +66,8 @@ namespace pelvitor
         }
         void OnDestroy()
         {
-            mInstance = null;
+            if (mInstance == this)
+                mInstance = null;
         }
 
         AudioClip GetAudioClip(string name)
