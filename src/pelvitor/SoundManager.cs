@@ -39,7 +39,7 @@ namespace pelvitor
 
         void Awake()
         {
-            if (mInstance != null && mInstance != this)
+            if (mInstance != null)
             {
                 Destroy(gameObject);
                 return;
