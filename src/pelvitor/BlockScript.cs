@@ -88,8 +88,8 @@ namespace pelvitor
             bool isInitLeft = startPos.x < -1f;
 
             mText.gameObject.SetActive(true);
-            // This is a duration in seconds, not a speed: the 10-unit trip takes 2 to 4 s.
-            float blockMoveSpeed = Random.Range(2f, 4f);
+            // The 10-unit trip takes 2 to 4 s.
+            float blockMoveDuration = Random.Range(2f, 4f);
             float blockScale = Random.Range(0.4f, 0.6f);
             transform.localScale = new Vector3(blockScale, blockScale, blockScale);
             transform.position = startPos;
@@ -105,7 +105,7 @@ namespace pelvitor
                 dest.x -= mBlockCreateDistance;
             }
 
-            transform.DOMove(dest, blockMoveSpeed).SetEase(Ease.Linear).OnComplete(OnTweenFinish);
+            transform.DOMove(dest, blockMoveDuration).SetEase(Ease.Linear).OnComplete(OnTweenFinish);
         }
 
         public void OnSuccessTouch()
