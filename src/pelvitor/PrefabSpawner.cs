@@ -101,9 +101,8 @@ namespace pelvitor
         {
             get
             {
-                // The second check catches a destroyed Unity object that is not yet a true null
-                // reference.
-                if (instance == null || !instance)
+                // Unity's == also counts a destroyed spawner as null, so a new one is looked up.
+                if (instance == null)
                 {
                     instance = FindObjectOfType(typeof(PrefabSpawner)) as PrefabSpawner;
                 }
