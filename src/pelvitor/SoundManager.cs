@@ -60,7 +60,7 @@ namespace pelvitor
             mSoundChannelList = new AudioSource[MAX_AUDIO_CHANNEL_COUNT];
             for (int i = 0; i < MAX_AUDIO_CHANNEL_COUNT; i++)
             {
-                mSoundChannelList[i] = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
+                mSoundChannelList[i] = gameObject.AddComponent<AudioSource>();
 
             }
         }
