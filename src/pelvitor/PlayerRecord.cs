@@ -49,19 +49,19 @@ namespace pelvitor
         {
             LoadBestScore();
         }
-        public int GetDesIntWithDefault(string key, int da)
+        public int GetDesIntWithDefault(string key, int defaultValue)
         {
             if (!HasRecordData(key))
-                return da;
+                return defaultValue;
             return GetDesInt(key);
         }
         public int GetDesInt(string key)
         {
             // Missing, undecryptable, empty or unparsable stored values all read as 0.
-            string var = PlayerPrefs.GetString(key, string.Empty);
-            if (var == string.Empty)
+            string storedStr = PlayerPrefs.GetString(key, string.Empty);
+            if (storedStr == string.Empty)
                 return 0;
-            string pstr = MyDESClass.DecryptStr(var);
+            string pstr = MyDESClass.DecryptStr(storedStr);
             if (pstr == string.Empty)
                 return 0;
             // Only the number before the first space is used; the rest written by SaveDesInt is
