@@ -15,7 +15,7 @@ public class BlockPosConfig : MonoBehaviour
     public GameObject mPlayerDownMostPoint;
 
     /* The block track's cube's top most position */
-    public static float mBlcokTrackTopMostYPos = 3.5f;
+    public static float mBlockTrackTopMostYPos = 3.5f;
 
     public static Vector2 mPlayerInitAnchoredPosition = new Vector2(0, -191);
 
