@@ -209,18 +209,13 @@ namespace UnityEngine
             }
         }
 
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            var c = (Component)Activator.CreateInstance(type);
+            var c = (T)Activator.CreateInstance(typeof(T));
             c.mGameObject = this;
             mComponents.Add(c);
             Wake();
             return c;
-        }
-
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
         }
 
         public T GetComponent<T>()
